@@ -1,0 +1,173 @@
+using System;
+using UnityEngine;
+
+public class CloseToGoalTask : Task
+{
+	public CloseToGoalTask () : base()
+	{
+		name = "CloseToGoalTask";
+	}
+	
+	override public BehaResult run(UnityEngine.MonoBehaviour agent)
+	{
+		base.run (agent);
+		return BehaResult.Success;
+	}
+}
+
+public class MoveAwayTask : Task
+{
+	float radius = 3;
+	public MoveAwayTask () : base()
+	{
+		name = "MoveAwayTask";
+	}
+	
+	override public BehaResult run(UnityEngine.MonoBehaviour agent)
+	{
+		base.run (agent);
+
+		Vector3 AgentPosition = new Vector3(-1000,1000,-1000);
+		
+		foreach (GameObject agent2 in HeavyInfo.Instance.EnemyShootable)
+		{
+			EnemyBehaviour a = (EnemyBehaviour) agent2.GetComponent("EnemyBehaviour");
+			if(a.alive)
+			{		
+				if( (agent.transform.position - a.transform.position).sqrMagnitude < (agent.transform.position - AgentPosition).sqrMagnitude )
+					AgentPosition = a.transform.position;
+			}
+		
+		}
+		if(AgentPosition.z != -1000)
+		{
+			float f = 10;
+			Vector2 v2 =  UnityEngine.Random.insideUnitCircle * f;
+			
+			Vector3 movement = new Vector3(v2.x, v2.y, agent.transform.position.z);
+			movement = new Vector3(0.0f,0.0f,20);
+			
+			HeavyInfo.Instance.heavyBehaviour.SetTarget(agent.transform.position - AgentPosition + agent.transform.position + movement);
+			return BehaResult.Success;;
+		}
+		return BehaResult.Failure;
+	}
+}
+
+public class MoveRandomTask : Task
+{
+	float radius = 3;
+	public MoveRandomTask () : base()
+	{
+		name = "MoveRandomTask";
+	}
+	
+	override public BehaResult run(UnityEngine.MonoBehaviour agent)
+	{
+		base.run (agent);
+		if(HeavyInfo.Instance.heavyBehaviour.arrive == true)
+		{
+			Vector2 v2 =  UnityEngine.Random.insideUnitCircle * radius;
+			HeavyInfo.Instance.heavyBehaviour.SetTarget(HeavyInfo.Instance.heavyBehaviour.transform.position + new Vector3(v2.x, 0, v2.y) );
+		}
+		return BehaResult.Success;;
+	}
+}
+
+
+public class MoveTowardsGoalTask : Task
+{
+	Vector3 goal = new Vector3(23, 0.5f,0);
+
+	public MoveTowardsGoalTask () : base()
+	{
+		name = "MoveTowardsGoalTask";
+	}
+	
+	override public BehaResult run(UnityEngine.MonoBehaviour agent)
+	{
+		base.run (agent);
+		HeavyInfo.Instance.heavyBehaviour.SetTarget(goal );
+		return BehaResult.Success;;
+	}
+}
+
+public class SeeEnemyTask : Task
+{
+	float radius = 3;
+	public SeeEnemyTask () : base()
+	{
+		name = "SeeEnemyTask";
+	}
+	
+	override public BehaResult run(UnityEngine.MonoBehaviour agent)
+	{
+		base.run (agent);
+		if(HeavyInfo.Instance.EnemyShootable.Count > 0)
+		{
+			bool go = false;
+			foreach (GameObject agent2 in HeavyInfo.Instance.EnemyShootable)
+			{
+				EnemyBehaviour a = (EnemyBehaviour) agent2.GetComponent("EnemyBehaviour");
+				if(a.alive)
+				{
+					go = true;
+				}
+				
+			}
+			if(go)
+			{
+				return BehaResult.Success;
+			}
+		}
+		return BehaResult.Failure;
+	}
+}
+
+public class ShootEnnemyTask : Task
+{
+	public ShootEnnemyTask () : base()
+	{
+		name = "ShootEnnemyTask";
+	}
+	
+	override public BehaResult run(UnityEngine.MonoBehaviour agent)
+	{
+		base.run (agent);
+		Vector3 AgentPosition = new Vector3(-1000,1000,-1000);
+		
+		foreach (GameObject agent2 in HeavyInfo.Instance.EnemyShootable)
+		{
+			EnemyBehaviour a = (EnemyBehaviour) agent2.GetComponent("EnemyBehaviour");
+			if(a.alive)
+			{		
+				if( (agent.transform.position - a.transform.position).sqrMagnitude < (agent.transform.position - AgentPosition).sqrMagnitude )
+					AgentPosition = a.transform.position;
+			}
+			
+		}
+		if(AgentPosition.z != -1000)
+		{
+			
+			HeavyInfo.Instance.heavyBehaviour.Shoot(AgentPosition);
+			return BehaResult.Success;;
+		}
+		return BehaResult.Failure;
+	}
+}
+	   
+
+public class StopTask : Task
+{
+	public StopTask () : base()
+	{
+		name = "StopTask";
+	}
+	
+	override public BehaResult run(UnityEngine.MonoBehaviour agent)
+	{
+		base.run (agent);
+		HeavyInfo.Instance.heavyBehaviour.Stop();
+		return BehaResult.Success;;
+	}
+}
