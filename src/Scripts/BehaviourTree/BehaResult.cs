@@ -1,0 +1,6 @@
+public enum BehaResult
+{
+	Success,
+	Failure,
+	NodeProblem
+}
