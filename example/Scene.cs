@@ -52,13 +52,19 @@ public static class Scene
 		return heavy;
 	}
 
+	public static GameObject Shadow(GameObject parent)
+	{
+		GameObject shadow = new GameObject("BlobShadow");
+		shadow.AddComponent<BlobShadowController>();
+		shadow.transform.parent = parent.transform;
+		return shadow;
+	}
+
 	public static GameObject[] Build()
 	{
 		GameObject bullet = Bullet();
 		GameObject heavy = Heavy(new Vector3(0, 0.5f, 0), bullet);
-		GameObject shadow = new GameObject("BlobShadow");
-		shadow.AddComponent<BlobShadowController>();
-		shadow.transform.parent = heavy.transform;
+		GameObject shadow = Shadow(heavy);
 
 		GameObject manager = new GameObject("GameManager");
 		GameManager game = manager.AddComponent<GameManager>();
