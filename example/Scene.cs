@@ -26,7 +26,7 @@ public static class Scene
 		GameObject enemy = Body("Enemy", Vector3.zero, 0.6f);
 		Sight(enemy, 4);
 		EnemyBehaviour behaviour = enemy.AddComponent<EnemyBehaviour>();
-		behaviour.maxSpeed = 1.5f;
+		behaviour.maxSpeed = 2.5f;
 		behaviour.maxForce = 2;
 		return enemy;
 	}

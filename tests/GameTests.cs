@@ -31,10 +31,17 @@ public class GameTests : SceneTest
 		Assert.Equal(new Vector3(23, 0.5f, 0), behaviour.target);
 
 		GameObject near = Enemy(new Vector3(2, 1.2f, 0));
-		Enemy(new Vector3(-2.5f, 1.2f, 0));
+		GameObject far = Enemy(new Vector3(-2.5f, 1.2f, 0));
 		Frames(2);
 		Vector3 position = heavy.transform.position;
 		Assert.Equal(position - near.transform.position + position + new Vector3(0, 0, 20), behaviour.target);
+
+		// In sight but beyond its radius of 3: the Heavy stops and shoots.
+		near.transform.position = new Vector3(3.2f, 1.2f, 0);
+		far.transform.position = new Vector3(-50, 1.2f, 0);
+		Frames(2);
+		Assert.Single(GameInfo.Instance.bullets);
+		Assert.Equal(Vector3.zero, behaviour.Velocity);
 	}
 
 	[Fact]
@@ -52,7 +59,7 @@ public class GameTests : SceneTest
 		new ShootEnnemyTask().run(behaviour);
 		BulletMoving bullet = (BulletMoving)Assert.Single(GameInfo.Instance.bullets);
 		Assert.Equal(heavy.transform.position + toward * 1.5f, bullet.transform.position);
-		Assert.Equal(enemy.transform.position, bullet.target);
+		Assert.True((bullet.transform.position + toward * 100 - bullet.target).magnitude < 1e-3f);
 		Assert.Equal(toward * bullet.maxSpeed, bullet.Velocity);
 		Assert.Equal(toward * bullet.maxForce, bullet.Force);
 		Frames(101);
@@ -138,6 +145,7 @@ public class GameTests : SceneTest
 		Assert.True(behaviour.alive);
 		Hit(enemy);
 		Assert.False(behaviour.alive);
+		Hit(enemy);
 		Assert.Equal(1, GameInfo.Instance.enemiesKilled);
 		Assert.Equal(RigidbodyConstraints.None, enemy.GetComponent<Rigidbody>().constraints);
 		Assert.True(enemy.GetComponent<Rigidbody>().velocity.x < -5);

@@ -59,7 +59,7 @@ public class EnemyBehaviour : MovingEntity
 			
 			Health -= 30.0f;
 			
-			if(Health < 0)
+			if(alive && Health < 0)
 			{
 				alive = false;
 				GameInfo.Instance.enemiesKilled ++;

@@ -38,7 +38,7 @@ public class BulletMoving : MovingEntity
 		target -= this.transform.position;
 		target.Normalize();
 		target *= 100.0f;
-		target = Target;
+		target += this.transform.position;
 		this.arrive = false;
 		this.seek = true;
 	}

@@ -39,7 +39,7 @@ public class MoveAwayTask : Task
 			}
 		
 		}
-		if(AgentPosition.z != -1000)
+		if(AgentPosition.z != -1000 && (agent.transform.position - AgentPosition).sqrMagnitude < radius * radius)
 		{
 			float f = 10;
 			Vector2 v2 =  UnityEngine.Random.insideUnitCircle * f;
