@@ -27,19 +27,19 @@ public class MoveAwayTask : Task
 	{
 		base.run (agent);
 
-		Vector3 AgentPosition = new Vector3(-1000,1000,-1000);
+		Vector3 nearestEnemyPosition = new Vector3(-1000,1000,-1000);
 		
-		foreach (GameObject agent2 in HeavyInfo.Instance.EnemyShootable)
+		foreach (GameObject enemyObject in HeavyInfo.Instance.EnemyShootable)
 		{
-			EnemyBehaviour a = (EnemyBehaviour) agent2.GetComponent("EnemyBehaviour");
-			if(a.alive)
+			EnemyBehaviour enemy = (EnemyBehaviour) enemyObject.GetComponent("EnemyBehaviour");
+			if(enemy.alive)
 			{		
-				if( (agent.transform.position - a.transform.position).sqrMagnitude < (agent.transform.position - AgentPosition).sqrMagnitude )
-					AgentPosition = a.transform.position;
+				if( (agent.transform.position - enemy.transform.position).sqrMagnitude < (agent.transform.position - nearestEnemyPosition).sqrMagnitude )
+					nearestEnemyPosition = enemy.transform.position;
 			}
 		
 		}
-		if(AgentPosition.z != -1000 && (agent.transform.position - AgentPosition).sqrMagnitude < radius * radius)
+		if(nearestEnemyPosition.z != -1000 && (agent.transform.position - nearestEnemyPosition).sqrMagnitude < radius * radius)
 		{
 			float f = 10;
 			Vector2 v2 =  UnityEngine.Random.insideUnitCircle * f;
@@ -47,8 +47,8 @@ public class MoveAwayTask : Task
 			Vector3 movement = new Vector3(v2.x, v2.y, agent.transform.position.z);
 			movement = new Vector3(0.0f,0.0f,20);
 			
-			HeavyInfo.Instance.heavyBehaviour.SetTarget(agent.transform.position - AgentPosition + agent.transform.position + movement);
-			return BehaResult.Success;;
+			HeavyInfo.Instance.heavyBehaviour.SetTarget(agent.transform.position - nearestEnemyPosition + agent.transform.position + movement);
+			return BehaResult.Success;
 		}
 		return BehaResult.Failure;
 	}
@@ -70,7 +70,7 @@ public class MoveRandomTask : Task
 			Vector2 v2 =  UnityEngine.Random.insideUnitCircle * radius;
 			HeavyInfo.Instance.heavyBehaviour.SetTarget(HeavyInfo.Instance.heavyBehaviour.transform.position + new Vector3(v2.x, 0, v2.y) );
 		}
-		return BehaResult.Success;;
+		return BehaResult.Success;
 	}
 }
 
@@ -88,7 +88,7 @@ public class MoveTowardsGoalTask : Task
 	{
 		base.run (agent);
 		HeavyInfo.Instance.heavyBehaviour.SetTarget(goal );
-		return BehaResult.Success;;
+		return BehaResult.Success;
 	}
 }
 
@@ -105,17 +105,17 @@ public class SeeEnemyTask : Task
 		base.run (agent);
 		if(HeavyInfo.Instance.EnemyShootable.Count > 0)
 		{
-			bool go = false;
-			foreach (GameObject agent2 in HeavyInfo.Instance.EnemyShootable)
+			bool anyAlive = false;
+			foreach (GameObject enemyObject in HeavyInfo.Instance.EnemyShootable)
 			{
-				EnemyBehaviour a = (EnemyBehaviour) agent2.GetComponent("EnemyBehaviour");
-				if(a.alive)
+				EnemyBehaviour enemy = (EnemyBehaviour) enemyObject.GetComponent("EnemyBehaviour");
+				if(enemy.alive)
 				{
-					go = true;
+					anyAlive = true;
 				}
 				
 			}
-			if(go)
+			if(anyAlive)
 			{
 				return BehaResult.Success;
 			}
@@ -134,23 +134,23 @@ public class ShootEnnemyTask : Task
 	override public BehaResult run(UnityEngine.MonoBehaviour agent)
 	{
 		base.run (agent);
-		Vector3 AgentPosition = new Vector3(-1000,1000,-1000);
+		Vector3 nearestEnemyPosition = new Vector3(-1000,1000,-1000);
 		
-		foreach (GameObject agent2 in HeavyInfo.Instance.EnemyShootable)
+		foreach (GameObject enemyObject in HeavyInfo.Instance.EnemyShootable)
 		{
-			EnemyBehaviour a = (EnemyBehaviour) agent2.GetComponent("EnemyBehaviour");
-			if(a.alive)
+			EnemyBehaviour enemy = (EnemyBehaviour) enemyObject.GetComponent("EnemyBehaviour");
+			if(enemy.alive)
 			{		
-				if( (agent.transform.position - a.transform.position).sqrMagnitude < (agent.transform.position - AgentPosition).sqrMagnitude )
-					AgentPosition = a.transform.position;
+				if( (agent.transform.position - enemy.transform.position).sqrMagnitude < (agent.transform.position - nearestEnemyPosition).sqrMagnitude )
+					nearestEnemyPosition = enemy.transform.position;
 			}
 			
 		}
-		if(AgentPosition.z != -1000)
+		if(nearestEnemyPosition.z != -1000)
 		{
 			
-			HeavyInfo.Instance.heavyBehaviour.Shoot(AgentPosition);
-			return BehaResult.Success;;
+			HeavyInfo.Instance.heavyBehaviour.Shoot(nearestEnemyPosition);
+			return BehaResult.Success;
 		}
 		return BehaResult.Failure;
 	}
@@ -168,6 +168,6 @@ public class StopTask : Task
 	{
 		base.run (agent);
 		HeavyInfo.Instance.heavyBehaviour.Stop();
-		return BehaResult.Success;;
+		return BehaResult.Success;
 	}
 }

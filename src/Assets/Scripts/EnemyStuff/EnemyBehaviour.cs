@@ -53,8 +53,7 @@ public class EnemyBehaviour : MovingEntity
 		
 		if(col.collider.tag == "Bullet")
 		{
-			GameObject HBehaviour = GameObject.FindGameObjectWithTag("Heavy");
-			viewPeople.Add(HBehaviour);
+			viewPeople.Add(GameObject.FindGameObjectWithTag("Heavy"));
 			
 			
 			Health -= 30.0f;

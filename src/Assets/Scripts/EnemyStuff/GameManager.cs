@@ -42,8 +42,8 @@ public class GameManager : MonoBehaviour
 	
 	private void AddEnemy (Vector3 position)
 	{
-		GameObject sphere = (GameObject)Instantiate (enemyPrefab, position, Quaternion.identity);
-		GameInfo.Instance.enemies.Add (sphere);
+		GameObject enemy = (GameObject)Instantiate (enemyPrefab, position, Quaternion.identity);
+		GameInfo.Instance.enemies.Add (enemy);
 	}
 	
 	public void AddBullet (Vector3 position, Vector3 destination)

@@ -93,15 +93,15 @@ public class HeavyBehaviour : MovingEntity
 		timeNow = 0;
 		Vector3 dir = destination - transform.position;
 		dir.Normalize ();
-		BulletMoving shoot = (BulletMoving)Instantiate (bulletPrefab, transform.position + dir * 1.5f, Quaternion.identity);
-		shoot.shooter = gameObject;
+		BulletMoving bullet = (BulletMoving)Instantiate (bulletPrefab, transform.position + dir * 1.5f, Quaternion.identity);
+		bullet.shooter = gameObject;
 		
-		shoot.SetTarget (destination);
-		shoot.Velocity = dir * shoot.maxSpeed;
-		shoot.Force = dir * shoot.maxForce;
+		bullet.SetTarget (destination);
+		bullet.Velocity = dir * bullet.maxSpeed;
+		bullet.Force = dir * bullet.maxForce;
 		
 		
-		GameInfo.Instance.bullets.Add (shoot);
+		GameInfo.Instance.bullets.Add (bullet);
 		timeNow = 0;
 		bulletShot ++;
 	}
