@@ -10,14 +10,8 @@ public class RandomSelector : Task
 		if(children.Count == 0 )
 			return BehaResult.Failure;
 		
-		BehaResult result = BehaResult.Success;
-		
-		Task tt = new Task();
-		
-		
-		System.Collections.Generic.List<Task> temp = children;
-		temp.Shuffle();
-		foreach (Task t in temp)
+		children.Shuffle();
+		foreach (Task t in children)
 		{
 			
 			if(t.run(agent) == BehaResult.Success )

@@ -24,7 +24,7 @@
 
 		public string PrintStats(){
 			string msg = this.name;
-			msg += "- " + ( (float) nbVisit / (float) GameInfo.Instance.nbInteration).ToString();
+			msg += "- " + ( (float) nbVisit / GameInfo.Instance.nbInteration).ToString();
 			if(children.Count>0)
 			{
 				msg += ": (";

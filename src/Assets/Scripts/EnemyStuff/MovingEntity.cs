@@ -51,9 +51,7 @@ public class MovingEntity : MonoBehaviour {
 		Vector3 accel = force / mass;
 		velocity += accel * Time.deltaTime * 2;
 		if (velocity.magnitude > maxSpeed) {
-			double tmp = velocity.magnitude;
-			tmp = maxSpeed / tmp;
-			velocity *= (float)tmp;
+			velocity *= maxSpeed / velocity.magnitude;
 		}
 		
 		velocity += velocity* 2*Time.deltaTime ;
@@ -72,7 +70,7 @@ public class MovingEntity : MonoBehaviour {
 			rigidbody.velocity = Vector3.zero;
 			heading = Vector3.zero;
 		}
-		Vector3 final = target - (transform.position + new Vector3 (0, 0, 0));
+		Vector3 final = target - transform.position;
 		float distance = final.magnitude;
 		if (velocity.magnitude < 0.1 && distance < 2.0f) {
 			arrive = true;
@@ -106,7 +104,7 @@ public class MovingEntity : MonoBehaviour {
 		Vector3 toTarget = target - (transform.position);
 		
 		double dist = toTarget.magnitude;
-		Vector3 desiredVelocity = new Vector3(0,0,0);
+		Vector3 desiredVelocity = Vector3.zero;
 		
 		if(dist > 0f)
 		{
